@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Animator state hook with no behaviour.
+/// </summary>
+public class DeathEnemySMB  : StateMachineBehaviour
+{
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Per-scene singleton. A second copy destroys its own GameObject in Awake, so the first one stays.
+/// </summary>
+public class InGameEffectsMenuManager : MonoBehaviour
+{
+	public GameObject ownPlayerBlood;
+	public GameObject opponentPlayerBlood;
+
+	public GameObject ownPlayerLowPowerBlood;
+	
+	private static InGameEffectsMenuManager mInstance = null;
+	
+	public static InGameEffectsMenuManager instance {
+		get {
+			return mInstance;
+		}
+	}
+	
+	public void Awake ()
+	{
+		if (mInstance == null) {
+			mInstance = this;
+		} else {
+			Debug.Log ("DESTROY");
+			GameObject.Destroy(this.gameObject);
+		}
+	}
+	
+	void Start ()
+	{
+
+	}
+
+	/// <summary>
+	/// Shows the flash after a 0.2s delay, fades it to half alpha over 0.7s, then hides it.
+	/// </summary>
+	public void displayOwnPlayerBoold () {
+		Invoke ("showOwnPlayerBoold", 0.2f);
+	}
+
+	private void showOwnPlayerBoold () {
+		ownPlayerBlood.SetActive (true);
+		iTween.FadeTo(ownPlayerBlood, iTween.Hash("alpha", 0.5f, "Time", 0.7f, "oncompletetarget", base.gameObject, "oncomplete", "hideOwnPlayerBoold"));
+	}
+
+	private void hideOwnPlayerBoold () {
+		iTween.FadeTo(ownPlayerBlood, iTween.Hash("alpha", 0, "Time", 0.0f));
+		ownPlayerBlood.SetActive (false);
+	}
+
+
+	public void displayOpponentPlayerBoold () {
+		Invoke ("showOpponentPlayerBoold", 0.2f);
+	}
+
+	private void showOpponentPlayerBoold () {
+		opponentPlayerBlood.SetActive (true);
+		iTween.FadeTo(opponentPlayerBlood, iTween.Hash("alpha", 0.5f, "Time", 0.7f, "oncompletetarget", base.gameObject, "oncomplete", "hideOpponentPlayerBoold"));
+	}
+	
+	private void hideOpponentPlayerBoold () {
+		iTween.FadeTo(opponentPlayerBlood, iTween.Hash("alpha", 0, "Time", 0.0f));
+		opponentPlayerBlood.SetActive (false);
+	}
+
+	public void displayOwnLowPowerSprite () {
+		this.ownPlayerLowPowerBlood.SetActive (true);
+	}
+
+	public void hideOwnLowPowerSprite () {
+		this.ownPlayerLowPowerBlood.SetActive (false);
+	}
+}
