@@ -102,6 +102,8 @@ public class ActionSwipeListener : MonoBehaviour
         maxComboNumber = totalCombos;
 
         attackRatio = GameConstants.playerAttackRatio;
+        SelectedCombos = GameConstants.SelectedCombos;
+        RetrieveDataFromJson();
 
         if (GameConstants.mode != GameConstants.GameMode.TUTORIAL)
         {
@@ -165,7 +167,7 @@ public class ActionSwipeListener : MonoBehaviour
         for (int i = 1; i < GameConstants.TotalPlayers; i++)
         {
             subAvatar[i].spriteName = "w_" + GameConstants.GetSelectedPlayer(i);
-            float temp = GameConstants.Players_Life[i-1] / 100f;
+            float temp = GameConstants.Players_Life[i] / 100f;
             subProgress[i].fillAmount = temp;
         }
     }
@@ -249,6 +251,8 @@ public class ActionSwipeListener : MonoBehaviour
 			GameConstants.attackingWithWeapon){
 			return;
 		}
+        if (playerCombat.currentState == playerCombat.myPlayerState.substitute)
+            StartCoroutine(switchPlayers());
     }
     /// <summary>
     /// Substitution sequence. The outgoing fighter walks off for 3 seconds. Then only the chosen
@@ -466,12 +470,6 @@ public class ActionSwipeListener : MonoBehaviour
             {
                 return;
             }
-                if (GameConstants.mode != GameConstants.GameMode.TUTORIAL){
-                    comboNumber = GameConstants.SelectedCombos[Random.Range(0, GameConstants.SelectedCombos.Count)];
-                }
-                else
-                    comboNumber = UnityEngine.Random.Range(0, 15);
-                
                 playComboAnimation();
             calledCombo = false;
            
@@ -945,6 +943,7 @@ public class ActionSwipeListener : MonoBehaviour
         if (GameConstants.mode != GameConstants.GameMode.TUTORIAL)
         {
             playerCombatScript.CallAttack(attackType);
+            DecrementCombo(comboNumber);
             GameConstants.playerComboStamina = 0;
             isComboButtonActive = false;
             playingCombo = false;
@@ -1315,9 +1314,6 @@ public class ActionSwipeListener : MonoBehaviour
 		else if(ClickManager.instance.DoubleClick()){
 			attackDoublePunch ();
 			CancelInvoke ("leftEndClicked");
-		}else if(ClickManager.instance.DoubleClick()){
-			attackDoublePunch ();
-			CancelInvoke ("leftEndClicked");
 		}else{
 			Invoke ("leftEndClicked",0.2f);
 		}
@@ -1364,6 +1360,7 @@ public class ComboData
 {
     public int comboNumber;
     public int counts;
+    public string name;
     public ComboData()
     {
     }

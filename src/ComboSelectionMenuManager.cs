@@ -184,8 +184,8 @@ public class ComboSelectionMenuManager : MonoBehaviour
         // Must run before totalCombosAllowed is chosen, because it sets levelsUnlocked.
         InitialiseLocks();
 
-        // For example, levelsUnlocked of 3 allows 3 combos and 4 or more allows 4; this only
-        // affects the "n / max" label.
+        // For example, levelsUnlocked of 3 allows 3 combos and 4 or more allows 4; BuyCombo caps
+        // purchases with it and the "n / max" label shows it.
         if (levelsUnlocked < 4)
         {
             totalCombosAllowed = 3;
@@ -228,9 +228,9 @@ public class ComboSelectionMenuManager : MonoBehaviour
             // Each lock is parented to the combo with the same index, so Locks cannot be longer
             // than combosList.
             Locks[i].transform.parent = combosList[i].transform;
-            // The comparison is strict: a combo whose unlock level equals levelsUnlocked stays
-            // locked.
-            if (GameConstants.CombosUnlock_AtLevel[i] < levelsUnlocked)
+            // A combo whose unlock level equals levelsUnlocked is unlocked: that level is
+            // complete.
+            if (GameConstants.CombosUnlock_AtLevel[i] <= levelsUnlocked)
             {
                 Locks[i].SetActive(false);
             }
@@ -442,7 +442,7 @@ public class ComboSelectionMenuManager : MonoBehaviour
     {
         // Rejects a purchase when the inventory is full or the combo is already owned, so buying
         // never stacks a duplicate.
-        if (this.myCombos.Count >= GameConstants.TotalAllowedCombos || this.myCombos.Contains(this.comboNumber))
+        if (this.myCombos.Count >= totalCombosAllowed || this.myCombos.Contains(this.comboNumber))
         {
             return;
         }

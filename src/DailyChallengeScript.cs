@@ -75,8 +75,8 @@ public class DailyChallengeScript : MonoBehaviour {
             dailyChallengeButton.GetComponent<BoxCollider>().enabled = false;
             dailyChallengeButton.GetComponent<UIButton>().defaultColor = Color.grey;
 
-            // "f0" puts no leading zeros, so five minutes shows as "1:5:3".
-            remainingTime.text = "Time Left: " + t.Hours.ToString("f0") + ":" + t.Minutes.ToString("f0") + ":" + t.Seconds.ToString("f0");
+            // Two digits a field, so five minutes shows as "00:05:00".
+            remainingTime.text = "Time Left: " + t.Hours.ToString("00") + ":" + t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00");
            
         } 
     }

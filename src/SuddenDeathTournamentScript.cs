@@ -78,9 +78,9 @@ public class SuddenDeathTournamentScript : MonoBehaviour {
 			Destroy(this.transform.root.gameObject);
 		}
 		else if (ControllerScript.team2 == 0 && GameConstants.isSuddenMatchWinner == 1) {
-			// The handler is subscribed on each click and removed only in
-			// restartSuddenDeathTournament, so closing the dialog leaves the subscription in
-			// place.
+			// Removed before it is added, so a dialog closed without confirming leaves one
+			// subscription, and restartSuddenDeathTournament removes it.
+			AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
 			AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
 			AlertDialogManager.descriptionText = 	"current tournament will be reset?";
 			AlertDialogManager.enableCloseButton  = true;
@@ -88,6 +88,7 @@ public class SuddenDeathTournamentScript : MonoBehaviour {
 			Instantiate (PrefabsContainer.instance.AlertDialogue);
 		}
 		else {
+			AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
 			AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
 			AlertDialogManager.descriptionText = 	"tournament lost. Reset current data?";
 			AlertDialogManager.shouldShowCoinWidget  = false;

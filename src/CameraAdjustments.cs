@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraAdjustments : MonoBehaviour
+{
+    public static bool moveCameraFromComboSelectionToMain;
+}

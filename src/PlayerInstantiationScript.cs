@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class PlayerInstantiationScript : MonoBehaviour
+{
+    public List<GameObject> Players;
+}

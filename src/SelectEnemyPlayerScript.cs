@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SelectEnemyPlayerScript : MonoBehaviour
+{
+    public static bool resetDailyChallenge;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SubstituteEnemyManager : MonoBehaviour
+{
+    public GameObject[] ownPlayers;
+}

@@ -1,0 +1,14 @@
+using Xunit;
+
+public class ItemsPriceTests
+{
+    [Fact]
+    public void J24_PricesAreReadByItemNumberAndZeroIsFree()
+    {
+        Assert.Equal(0, itemsPriceMenu.glovePrice[0]);
+        Assert.Equal(70, itemsPriceMenu.glovePrice[2]);
+        Assert.Equal(70, itemsPriceMenu.tattoosPrice[0]);
+        Assert.Equal(11, itemsPriceMenu.playerGymUpgradeLevel.Length);
+        Assert.Equal(0, itemsPriceMenu.unlockEnemyPrice[8]);
+    }
+}
