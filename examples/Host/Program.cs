@@ -43,7 +43,7 @@ public static class Program
                 default: Console.WriteLine(Usage); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException || e is System.Collections.Generic.KeyNotFoundException)
+        catch (Exception e)
         {
             Console.WriteLine("?? " + e.Message + "\n" + Usage);
         }

@@ -27,6 +27,7 @@ namespace UnityEngine
             public string method;
             public double at;
             public float repeat;
+            public bool cancelled;
         }
 
         /// <summary>The live scene objects, in creation order.</summary>
@@ -71,19 +72,22 @@ namespace UnityEngine
                 }
             }
             SendToStarted("Update");
-            Invocation next;
-            while ((next = invokes.Where(i => i.at <= time + 1e-5).OrderBy(i => i.at).FirstOrDefault()) != null)
+            List<Invocation> dueInvokes;
+            while ((dueInvokes = invokes.FindAll(i => i.at <= time + 1e-5)).Count > 0)
             {
-                invokes.Remove(next);
-                if (next.target.destroyed) continue;
-                if (next.repeat > 0)
+                invokes.RemoveAll(i => i.at <= time + 1e-5);
+                foreach (Invocation next in dueInvokes.OrderBy(i => i.at))
                 {
-                    next.at += next.repeat;
-                    invokes.Add(next);
-                }
-                if (!Call(next.target, next.method, null, false))
-                {
-                    Debug.LogError("Trying to Invoke method: " + next.target.GetType().Name + "." + next.method + " couldn't be called.");
+                    if (next.cancelled || next.target.destroyed) continue;
+                    if (next.repeat > 0)
+                    {
+                        next.at += next.repeat;
+                        invokes.Add(next);
+                    }
+                    if (!Call(next.target, next.method, null, false))
+                    {
+                        Debug.LogError("Trying to Invoke method: " + next.target.GetType().Name + "." + next.method + " couldn't be called.");
+                    }
                 }
             }
             foreach (GameObject o in objects.ToArray())
@@ -174,6 +178,12 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException);
             }
             return true;
+        }
+
+        internal static void Cancel(MonoBehaviour target, string method)
+        {
+            foreach (Invocation i in invokes.Where(i => i.target == target && (method == null || i.method == method))) i.cancelled = true;
+            invokes.RemoveAll(i => i.cancelled);
         }
 
         internal static void Schedule(MonoBehaviour target, string method, float delay, float repeat)

@@ -182,9 +182,9 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Schedule(this, methodName, time, repeatRate); }
 
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
+        public void CancelInvoke() { Engine.Cancel(this, null); }
 
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
+        public void CancelInvoke(string methodName) { Engine.Cancel(this, methodName); }
 
         // Runs at once to the first yield; an inactive object can't start one.
         public Coroutine StartCoroutine(IEnumerator routine)
