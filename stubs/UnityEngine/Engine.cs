@@ -259,7 +259,6 @@ namespace UnityEngine
             foreach (Component comp in go.components) comp.destroyed = true;
             go.destroyed = true;
             objects.Remove(go);
-            invokes.RemoveAll(i => i.target.gameObject == go);
         }
 
         /// <summary>
