@@ -102,8 +102,6 @@ public class ActionSwipeListener : MonoBehaviour
         maxComboNumber = totalCombos;
 
         attackRatio = GameConstants.playerAttackRatio;
-        SelectedCombos = GameConstants.SelectedCombos;
-        RetrieveDataFromJson();
 
         if (GameConstants.mode != GameConstants.GameMode.TUTORIAL)
         {
@@ -260,6 +258,8 @@ public class ActionSwipeListener : MonoBehaviour
     /// (or the tutorial Invokes) returns control.
     /// </summary>
     public IEnumerator switchPlayers(){
+        // The fighter who leaves keeps his life for his return and his button.
+        GameConstants.Players_Life[GameConstants.CurrentActivePlayer - 1] = GameConstants.playerLife;
         if (GameConstants.mode != GameConstants.GameMode.TUTORIAL)
         {
             // This relabels the pressed button with the outgoing fighter before
@@ -372,6 +372,7 @@ public class ActionSwipeListener : MonoBehaviour
         
         yield return new WaitForSeconds(2f);
         ActionButtons.SetActive(true);
+        isSubstitutionTriggered = false;
         // The wall is put back on the Default layer when the substitution finishes.
         GameObject.FindGameObjectWithTag("wall").gameObject.layer = LayerMask.NameToLayer("Default");
         LevelManager.instance.Activate_PickupItems();
@@ -943,6 +944,9 @@ public class ActionSwipeListener : MonoBehaviour
         if (GameConstants.mode != GameConstants.GameMode.TUTORIAL)
         {
             playerCombatScript.CallAttack(attackType);
+            // Spends from the lists that the combo menu handed over last.
+            SelectedCombos = GameConstants.SelectedCombos;
+            MyCombosData = GameConstants.MyCombosData;
             DecrementCombo(comboNumber);
             GameConstants.playerComboStamina = 0;
             isComboButtonActive = false;

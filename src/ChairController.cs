@@ -10,27 +10,37 @@ public class ChairController : MonoBehaviour
     public Collider colliderThis;
     public bool weaponAttackCompleted = true;
     public GameObject weapon;
+    GameObject weaponInReach;
 
     void Awake()
     {
         _instance = this;
     }
 
+    // The fighter's trigger meets a weapon: it is in reach until the trigger leaves it.
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "Chair" || other.gameObject.tag == "Table")
+        {
+            weaponInReach = other.gameObject;
+            GameConstants.canAttackWithWeapon = true;
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject == weaponInReach)
+        {
+            weaponInReach = null;
+            GameConstants.canAttackWithWeapon = false;
+        }
+    }
+
     public void AttackChairButtonCalled()
     {
-        GameObject fighter = LevelManager.instance.currentPlayer;
-        float nearest = float.MaxValue;
-        foreach (GameObject item in LevelManager.instance.pickupItems)
-        {
-            float d = Vector3.Distance(item.transform.position, fighter.transform.position);
-            if (item.activeSelf && d < nearest)
-            {
-                nearest = d;
-                weapon = item;
-            }
-        }
+        weapon = weaponInReach;
         GameConstants.isWeaponTable = weapon.tag == "Table";
-        weapon.transform.parent = fighter.transform;
+        weapon.transform.parent = LevelManager.instance.currentPlayer.transform;
     }
 
     public void DropChair()

@@ -458,6 +458,8 @@ public class ComboSelectionMenuManager : MonoBehaviour
         {
             if (insufficientAmountDialog == null)
             {
+                InsufficientAmountDialogListener.descriptionText = "InSufficient Coins";
+                GameConstants.neededCoins = GameConstants.CombosPrice - coins;
                 insufficientAmountDialog = Instantiate(PrefabsContainer.instance.InsufficientAmountDialogue);
             }
             return;
@@ -609,6 +611,7 @@ public class ComboSelectionMenuManager : MonoBehaviour
 
     public void StartMatch()
     {
+        SaveDataToJson();
         GameConstants.SelectedCombos = this.myCombos;
         GameConstants.MyCombosData = this.comboData;
 

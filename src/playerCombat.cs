@@ -33,6 +33,7 @@ public class playerCombat : MonoBehaviour
         yield return new WaitForSeconds(a.GetCurrentAnimatorClipInfo(0)[0].clip.length);
         a.SetBool("attack", false);
         currentState = myPlayerState.idle;
+        GameConstants.attackingWithWeapon = false;
     }
 
     public void CallDefense(string name)

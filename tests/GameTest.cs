@@ -56,6 +56,22 @@ public abstract class GameTest : IDisposable
         foreach (string command in commands) Program.Run(command);
     }
 
+    protected const string Menu = "ComboSelectionMenu(Clone)";
+
+    /// <summary>Combos bought in the open combo menu: the first tile is selected on opening; another is tapped and its preview played out first.</summary>
+    protected static void Buy(params int[] combos)
+    {
+        int selected = 0;
+        foreach (int combo in combos)
+        {
+            if (combo != selected) Run("click " + Menu + " Attack " + combo, "wait 1.5");
+            selected = combo;
+            Run("click " + Menu + " BuyCombo");
+        }
+    }
+
+    protected static string Label(string path) { return Get<UnityEngine.UI.Text>(path).text; }
+
     /// <summary>An object by its name, then the names of its children: "Combo4/Label".</summary>
     protected static GameObject Find(string path)
     {

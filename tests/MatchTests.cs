@@ -147,17 +147,29 @@ public class MatchTests : GameTest
     }
 
     [Theory]
-    [InlineData("Table", 10)]
-    [InlineData("Chair", 11)]
-    public void AWeaponInReachIsTakenUpAndStruckWithAfterSevenTenths(string away, int attack)
+    [InlineData("Chair", 10)]
+    [InlineData("Table", 11)]
+    public void AWeaponInReachIsTakenUpAndStruckWithAfterSevenTenthsUntilTheTriggerLeavesIt(string weapon, int attack)
     {
-        Run("load Wrestling_Match", "wait 0.2", "set GameConstants.canAttackWithWeapon true");
-        Find(away).SetActive(false);
+        Run("load Wrestling_Match", "wait 0.2", "click PlayerCollider OnTriggerEnter " + weapon, "wait 0.1");
+        Assert.True(Find("WeaponArrow").activeSelf);
         Run("click Controls PunchesButton");
-        Assert.Equal("Player", ChairController._instance.weapon.transform.parent.name);
+        Assert.Equal("Player", Find(weapon).transform.parent.name);
         Assert.Equal(-1f, Attack);
         Run("wait 0.7");
         Assert.Equal(attack, Attack);
+        Run("wait 1", "click PlayerCollider OnTriggerExit " + weapon, "wait 0.1", "click Controls PunchesButton");
+        Assert.False(Find("WeaponArrow").activeSelf);
+        Assert.InRange(Attack, 0f, 6f);
+    }
+
+    [Fact]
+    public void ATagAfterAWeaponStrikeCompletes()
+    {
+        Run("load Wrestling_Match", "wait 0.2", "click PlayerCollider OnTriggerEnter Chair", "click Controls PunchesButton", "wait 1.6",
+            "click Controls Substitute 2", "click Controls substitutionReleased", "wait 9.5");
+        Assert.Equal(2, GameConstants.CurrentActivePlayer);
+        Assert.True(Find("ActionButtons").activeSelf);
     }
 
     [Fact]
@@ -218,15 +230,20 @@ public class MatchTests : GameTest
     [Fact]
     public void J16_AFullMeterOffersTheComboWhichPlaysAndIsSpent()
     {
-        StartMatchWithCombos(2, 3);
+        Run("load MainMenu", "pref ComboTutorial 1", "set MenuManager.subState VERSUS", "open ComboSelectionMenu");
+        Buy(2, 1);
+        Run("click " + Menu + " StartMatch", "wait 0.2");
         Assert.False(Find("ComboButton").activeSelf);
         Run("set GameConstants.playerComboStamina 1", "wait 0.1");
         Assert.True(Find("ComboButton").activeSelf);
         Assert.Equal("2", Get<UILabel>("CombosRemaining").text);
         Run("click Controls AttackCombo", "wait 0.4");
-        Assert.Equal(GameConstants.Attack_GetUp[3], Attack);
+        int played = (int)Attack - GameConstants.Attack_GetUp[0];
+        Assert.Contains(played, new[] { 1, 2 });
         Assert.Equal("1", Get<UILabel>("CombosRemaining").text);
-        Assert.StartsWith("{\"comboNumber\":3,\"counts\":1", GameConstants.GetCombo(0));
+        Run("set MenuManager.subState MAIN_MENU", "load MainMenu", "open ComboSelectionMenu");
+        Assert.Equal("1 / 3", Label("Remaining"));
+        Assert.Equal("" + (3 - played), Find("Items").transform.GetChild(0).name);
     }
 
     [Theory]
@@ -289,6 +306,26 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void AfterATagAFullMeterOffersTheComboAgain()
+    {
+        StartMatchWithCombos(2, 3);
+        Run("click Controls Substitute 2", "click Controls substitutionReleased", "wait 9.5");
+        Assert.Equal("1", Get<UILabel>("CombosRemaining").text);
+        Run("set GameConstants.playerComboStamina 1", "wait 0.1");
+        Assert.True(Find("ComboButton").activeSelf);
+    }
+
+    [Fact]
+    public void AFighterTaggedOutKeepsHisLifeForHisReturn()
+    {
+        Run("load Wrestling_Match", "wait 0.2", "set GameConstants.playerLife 60", "click Controls Substitute 2", "click Controls substitutionReleased");
+        Assert.Equal(0.6f, Find("SubstituteButtons").transform.GetChild(1).GetChild(1).GetComponent<UISprite>().fillAmount, 3);
+        Run("wait 9.5", "click Controls Substitute 1", "click Controls substitutionReleased", "wait 3.1");
+        Assert.True(Find("Model1").activeSelf);
+        Assert.Equal(60f, GameConstants.playerLife);
+    }
+
+    [Fact]
     public void J18_EnemySubstituteButtonsShowEachEnemyAndTheSwap()
     {
         GameConstants.Enemies_Life[1] = 60f;
@@ -311,14 +348,21 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void TheComboMenuOpenedInAMatchPausesItUntilBack()
+    public void TheComboMenuOpenedInAMatchPausesItUntilBackAndItsCombosAreTheOnesSpent()
     {
-        Run("load Wrestling_Match", "click HUD ComboSelectionMenu");
+        Run("pref Combo_0 {\"comboNumber\":0,\"counts\":1}", "pref Combo_1 {\"comboNumber\":1,\"counts\":1}", "load Wrestling_Match", "wait 0.2",
+            "click HUD ComboSelectionMenu");
         Assert.Equal(0f, Time.timeScale);
         Assert.False(Find("PreviewPlayer").activeSelf);
-        Run("click ComboSelectionMenu(Clone) BackButton");
+        Buy(2);
+        Run("click " + Menu + " BackButton", "wait 0.1");
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(Exists("ComboSelectionMenu(Clone)"));
+        Assert.False(Exists(Menu));
+        Assert.Equal("3", Get<UILabel>("CombosRemaining").text);
+        Run("set GameConstants.playerComboStamina 1", "wait 0.1", "click Controls AttackCombo", "wait 0.4");
+        Assert.Equal("2", Get<UILabel>("CombosRemaining").text);
+        Run("click HUD ComboSelectionMenu");
+        Assert.Equal("2 / 3", Label("Remaining"));
     }
 
     [Fact]
@@ -347,7 +391,7 @@ public class MatchTests : GameTest
     {
         Run("load Wrestling_Match");
         Find("Player").transform.position = new Vector3(2f, 0f, 1f);
-        Find("CameraFocus").transform.eulerAngles = new Vector3(0f, 90f, 0f);
+        Find("Player").transform.eulerAngles = new Vector3(0f, 90f, 0f);
         Run("wait 0.1");
         Assert.Equal(new Vector3(2f, 0f, 1f), Find("MovementFocus").transform.position);
         Assert.Equal(90f, Find("MovementFocus").transform.eulerAngles.y, 3);

@@ -7,8 +7,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    const string Menu = "ComboSelectionMenu(Clone)";
-
     static void OpenCombos(params string[] prefs)
     {
         Run("load MainMenu", "pref ComboTutorial 1");
@@ -16,19 +14,6 @@ public class MenuTests : GameTest
         Run("open ComboSelectionMenu");
     }
 
-    // The first tile is selected on opening; another is tapped and its preview played out first.
-    static void Buy(params int[] combos)
-    {
-        int selected = 0;
-        foreach (int combo in combos)
-        {
-            if (combo != selected) Run("click " + Menu + " Attack " + combo, "wait 1.5");
-            selected = combo;
-            Run("click " + Menu + " BuyCombo");
-        }
-    }
-
-    static string Label(string path) { return Get<Text>(path).text; }
 
     static int Items { get { return Find("Items").transform.childCount; } }
 
@@ -94,9 +79,12 @@ public class MenuTests : GameTest
         Assert.True(Exists("MainMenu(Clone)"));
         Assert.False(Exists(Menu));
 
-        Run("set MenuManager.subState VERSUS", "open ComboSelectionMenu", "click " + Menu + " StartMatch");
+        Run("set MenuManager.subState VERSUS", "open ComboSelectionMenu");
+        Buy(1);
+        Run("click " + Menu + " StartMatch");
         Assert.Equal(1, Count("Scene loaded: Wrestling_Match"));
-        Assert.Equal(new[] { 2 }, GameConstants.SelectedCombos);
+        Assert.Equal(new[] { 2, 1 }, GameConstants.SelectedCombos);
+        Assert.Equal(1, JsonUtility.FromJson<ComboData>(GameConstants.GetCombo(1)).comboNumber);
     }
 
     [Fact]
@@ -197,6 +185,7 @@ public class MenuTests : GameTest
         OpenCombos("pref Coins 99");
         Buy(1, 1);
         Assert.Equal(1, Engine.Objects.Count(o => o.name == "InsufficientAmountDialog(Clone)"));
+        Assert.Equal("InSufficient Coins 1", Get<UILabel>("InsufficientAmountDialog(Clone)/Description").text);
         Assert.Equal(99, GameConstants.getCoins());
         Assert.Equal(0, Items);
     }

@@ -75,6 +75,7 @@ public static class Program
     static object Value(string text, Type type)
     {
         if (type == typeof(GameObject)) return Find(text, true);
+        if (typeof(Component).IsAssignableFrom(type)) return Find(text, true).GetComponents<Component>().First(type.IsInstanceOfType);
         if (type.IsEnum) return Enum.Parse(type, text);
         return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }

@@ -203,7 +203,7 @@ public static class Scenes
         Tag(Go("CameraFocus", fighter), "PlayerCamerFocus");
         ChairController chair = Tag(Go("PlayerCollider", fighter, typeof(BoxCollider), typeof(ChairController)), "PlayerCollider").GetComponent<ChairController>();
         chair.colliderThis = chair.GetComponent<BoxCollider>();
-        level.pickupItems = new[] { Tag(At(Go("Chair", null), 1.5f, 0f, 0f), "Chair"), Tag(At(Go("Table", null), -3f, 0f, 0f), "Table") };
+        level.pickupItems = new[] { Tag(At(Go("Chair", null, typeof(BoxCollider)), 1.5f, 0f, 0f), "Chair"), Tag(At(Go("Table", null, typeof(BoxCollider)), -3f, 0f, 0f), "Table") };
 
         GameObject enemy = Tag(At(Go("Enemy", null, typeof(Animator), typeof(BoxCollider), typeof(AiScript), typeof(AiAnimation), typeof(AiWeaponController)), 0f, 0f, 1.5f), "OponentTeam");
         enemy.GetComponent<AiAnimation>().animator = enemy.GetComponent<Animator>();

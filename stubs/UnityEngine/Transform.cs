@@ -1,5 +1,6 @@
-// Stand-in for Unity's Transform and RectTransform: a child's position follows its parent's; the
-// rotation and scale of parents are ignored. Not Unity's code.
+// Stand-in for Unity's Transform and RectTransform: a child's position follows its parent's; its
+// world angles (eulerAngles, rotation) are its parent's plus its own, which is exact for turns
+// about one axis; the parents' rotation and scale don't move a child's position. Not Unity's code.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,17 +14,21 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        // Keeps the world position, as Unity's parent setter does.
+        // Keeps the world position and angles, as Unity's parent setter does.
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
         public void SetParent(Transform value, bool worldPositionStays)
         {
             bool wasActive = gameObject.activeInHierarchy;
-            Vector3 world = position;
+            Vector3 world = position, worldAngles = eulerAngles;
             Detach();
             parentTransform = value;
             if (value != null) value.children.Add(this);
-            if (worldPositionStays) position = world;
+            if (worldPositionStays)
+            {
+                position = world;
+                eulerAngles = worldAngles;
+            }
             Engine.ActivationChanged(gameObject, wasActive);
         }
 
@@ -48,10 +53,14 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return localEuler; }
-            set { localEuler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
+            set { localEuler = Wrap(value); }
         }
 
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
+        public Vector3 eulerAngles
+        {
+            get { return parent == null ? localEuler : Wrap(parent.eulerAngles + localEuler); }
+            set { localEulerAngles = parent == null ? value : value - parent.eulerAngles; }
+        }
 
         public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 
@@ -61,6 +70,8 @@ namespace UnityEngine
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+
+        static Vector3 Wrap(Vector3 angles) { return new Vector3(Wrap(angles.x), Wrap(angles.y), Wrap(angles.z)); }
 
         static float Wrap(float angle)
         {
