@@ -331,7 +331,7 @@ public class HUDMenu : MonoBehaviour
 	}
 	
 	public void staminaButton () {
-		GameConstants.playerLife -= 5f;
+		GameConstants.playerStamina -= 5f;
 	}
 
 	public void energyGainButtonClicked () {

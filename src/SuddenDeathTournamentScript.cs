@@ -79,7 +79,7 @@ public class SuddenDeathTournamentScript : MonoBehaviour {
 		}
 		else if (ControllerScript.team2 == 0 && GameConstants.isSuddenMatchWinner == 1) {
 			// Removed before it is added, so a dialog closed without confirming leaves one
-			// subscription, and restartSuddenDeathTournament removes it.
+			// subscription, and restartSuddenDeathTournament or OnDestroy removes it.
 			AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
 			AlertDialogManager.AlertDialogConfirmButtonClicked += AlertDialogConfirmButtonClicked;
 			AlertDialogManager.descriptionText = 	"current tournament will be reset?";
@@ -104,6 +104,11 @@ public class SuddenDeathTournamentScript : MonoBehaviour {
 		restartSuddenDeathTournament();
 	}
 	
+	// A menu left with a closed dialog takes its subscription with it.
+	void OnDestroy () {
+		AlertDialogManager.AlertDialogConfirmButtonClicked -= AlertDialogConfirmButtonClicked;
+	}
+
 	void restartSuddenDeathTournament () {
 		MenuManager.state = MenuManager.MenuState.CAREER_MENU;
 		ControllerScript.LoadMainMenuScene();

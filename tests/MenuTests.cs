@@ -251,13 +251,16 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(9, 1)]
     [InlineData(4, 0)]
-    public void ResetDialogConfirmedAfterAClosedOneResetsTheTournamentOnce(int match, int winner)
+    public void ResetDialogConfirmedAfterClosedOnesResetsTheTournamentOnce(int match, int winner)
     {
         Run("load MainMenu", "pref suddenDeathMatchNumber " + match, "pref isSuddenMatchWinner " + winner, "open SuddenDeath",
             "click SuddenDeath(Clone) nextButtonClicked");
         Assert.True(Exists("AlertDialog(Clone)"));
         Run("click AlertDialog(Clone) closeButtonClicked");
         Assert.False(Exists("AlertDialog(Clone)"));
+        // A second closed dialog, then the menu is left and opened again.
+        Run("click SuddenDeath(Clone) nextButtonClicked", "click AlertDialog(Clone) closeButtonClicked",
+            "click SuddenDeath(Clone) backButtonClicked", "open SuddenDeath");
         Run("click SuddenDeath(Clone) nextButtonClicked", "click AlertDialog(Clone) confirmButtonClicked");
         Assert.Equal(1, Count("onclick Event recieved in button listener"));
         Assert.Equal(1, PlayerPrefs.GetInt("suddenDeathMatchNumber"));

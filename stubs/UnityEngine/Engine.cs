@@ -256,7 +256,12 @@ namespace UnityEngine
         static void MarkDestroyed(GameObject go)
         {
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
-            foreach (Component comp in go.components) comp.destroyed = true;
+            foreach (Component comp in go.components)
+            {
+                // As in Unity, OnDestroy runs only on scripts that were awake.
+                if (comp is MonoBehaviour b && b.awoken) Call(b, "OnDestroy", null, false);
+                comp.destroyed = true;
+            }
             go.destroyed = true;
             objects.Remove(go);
         }
