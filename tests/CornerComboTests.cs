@@ -4,7 +4,7 @@ using Xunit;
 public class CornerComboTests : GameTest
 {
     [Fact]
-    public void J23_TheDemoDrivesTheEnemyIntoTheCornerAndHitsTheCombo()
+    public void TheDemoDrivesTheEnemyIntoTheCornerAndHitsTheCombo()
     {
         Run("load CornerCombo", "click Player Attack");
         distanceFind demo = Get<distanceFind>("Player");

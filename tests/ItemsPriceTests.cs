@@ -3,7 +3,7 @@ using Xunit;
 public class ItemsPriceTests
 {
     [Fact]
-    public void J24_PricesAreReadByItemNumberAndZeroIsFree()
+    public void PricesAreReadByItemNumberAndZeroIsFree()
     {
         Assert.Equal(0, itemsPriceMenu.glovePrice[0]);
         Assert.Equal(70, itemsPriceMenu.glovePrice[2]);

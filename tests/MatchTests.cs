@@ -15,7 +15,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J9_HudShowsTheMatch()
+    public void HudShowsTheMatch()
     {
         Run("load Wrestling_Match", "set GameConstants.playerStamina 40", "set GameConstants.playerLife 45", "wait 0.1");
         Assert.Equal("flag_2", Get<UISprite>("EnemyFlag").spriteName);
@@ -53,7 +53,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J10_PinCountHidesTheControlsCountsOneTwoThreeAndRingsTheBell()
+    public void PinCountHidesTheControlsCountsOneTwoThreeAndRingsTheBell()
     {
         Run("load Wrestling_Match", "wait 0.2", "click HUD StartCountdown");
         Assert.False(Find("ActionButtons").activeSelf);
@@ -83,7 +83,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J11_BuyingEnergyPausesTakesTheCoinsAndGivesTheLifeBack()
+    public void BuyingEnergyPausesTakesTheCoinsAndGivesTheLifeBack()
     {
         Run("load Wrestling_Match", "set GameConstants.playerLife 20", "click HUD energyGainButtonClicked");
         Assert.Equal(0f, Time.timeScale);
@@ -113,7 +113,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J12_TimesUpBannerHidesWhenItsAnimationEnds()
+    public void TimesUpBannerHidesWhenItsAnimationEnds()
     {
         Run("load Wrestling_Match", "click HUD playTimesUpAnimation", "wait 0.5");
         Assert.True(Find("TimesUp").activeSelf);
@@ -126,7 +126,7 @@ public class MatchTests : GameTest
     [InlineData("ButtonUpperCut_Left_Right", 2, 3)]
     [InlineData("ButtonHook_Left_Right", 0, 5)]
     [InlineData("Button_DoublePunch", 6, 6)]
-    public void J13_EachPunchButtonPlaysAnAttackOfItsType(string button, int one, int other)
+    public void EachPunchButtonPlaysAnAttackOfItsType(string button, int one, int other)
     {
         Run("load Wrestling_Match", "wait 0.2", "click Controls " + button);
         Assert.True(Attack == one || Attack == other);
@@ -189,7 +189,7 @@ public class MatchTests : GameTest
     [InlineData("right", 5, 50, 3)]
     [InlineData("left", 50, 5, 4)]
     [InlineData("left", 5, 50, 2)]
-    public void J14_ASwipeAlongItsLongerAxisPlaysThatSwipe(string side, int x, int y, int attack)
+    public void ASwipeAlongItsLongerAxisPlaysThatSwipe(string side, int x, int y, int attack)
     {
         Run("load Wrestling_Match", "wait 0.2", "mouse 100 100", "click Controls " + side + "EndSwipePressed",
             "mouse " + (100 + x) + " " + (100 + y), "click Controls " + side + "EndSwipeReleased");
@@ -216,7 +216,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J15_TheBlockHoldsUntilMorePunchesThanAllowedAreAbsorbed()
+    public void TheBlockHoldsUntilMorePunchesThanAllowedAreAbsorbed()
     {
         Run("load Wrestling_Match", "wait 0.2", "click Controls blockPressed");
         Assert.True((bool)Param("Player", "block_1"));
@@ -228,7 +228,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J16_AFullMeterOffersTheComboWhichPlaysAndIsSpent()
+    public void AFullMeterOffersTheComboWhichPlaysAndIsSpent()
     {
         Run("load MainMenu", "pref ComboTutorial 1", "set MenuManager.subState VERSUS", "open ComboSelectionMenu");
         Buy(2, 1);
@@ -278,7 +278,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J17_TagSubstitutionSwapsTheFightersOnTheTimeline()
+    public void TagSubstitutionSwapsTheFightersOnTheTimeline()
     {
         GameConstants.Players_Life[1] = 40f;
         Run("load Wrestling_Match", "wait 0.2");
@@ -326,7 +326,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J18_EnemySubstituteButtonsShowEachEnemyAndTheSwap()
+    public void EnemySubstituteButtonsShowEachEnemyAndTheSwap()
     {
         GameConstants.Enemies_Life[1] = 60f;
         Run("load Wrestling_Match");
@@ -340,7 +340,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J19_PauseOpensThePauseMenuAndHidesTheJoystick()
+    public void PauseOpensThePauseMenuAndHidesTheJoystick()
     {
         Run("load Wrestling_Match", "wait 0.2", "click Controls pauseButtonClicked");
         Assert.True(Exists("PauseMenu(Clone)"));
@@ -366,7 +366,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J20_HitFlashShowsFadesAndHidesAndASecondManagerRemovesItself()
+    public void HitFlashShowsFadesAndHidesAndASecondManagerRemovesItself()
     {
         Run("load Wrestling_Match", "click Effects displayOwnPlayerBoold");
         Assert.False(Find("OwnBlood").activeSelf);
@@ -387,7 +387,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J21_TheCameraFollowsTheFocusAndCopiesItsYaw()
+    public void TheCameraFollowsTheFocusAndCopiesItsYaw()
     {
         Run("load Wrestling_Match");
         Find("Player").transform.position = new Vector3(2f, 0f, 1f);
@@ -410,7 +410,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void J22_SecondaryEnemiesSpawnTheChosenWrestler()
+    public void SecondaryEnemiesSpawnTheChosenWrestler()
     {
         Run("set ControllerScript.secTeam2 5", "load Wrestling_Match");
         GameObject waiting = Get<SubstituteEnemyManager>("EnemySubstitute").ownPlayers[1];

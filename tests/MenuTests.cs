@@ -27,7 +27,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J1_ComboMenuShowsNamesLocksSavedInventoryAndSelectsTheFirst()
+    public void ComboMenuShowsNamesLocksSavedInventoryAndSelectsTheFirst()
     {
         OpenCombos("pref 1_Level_3 1", "pref Combo_0 {\"comboNumber\":4,\"counts\":1,\"name\":\"C5\"}");
         Assert.Equal("C1", Label("Combo1/Label"));
@@ -42,7 +42,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J2_PreviewPlaysTheComboAtItsDistanceThenPutsTheModelsBack()
+    public void PreviewPlaysTheComboAtItsDistanceThenPutsTheModelsBack()
     {
         OpenCombos();
         Run("click " + Menu + " Attack 3");
@@ -56,7 +56,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J3_BuyingAComboTakesItsPriceAndAddsItToTheInventory()
+    public void BuyingAComboTakesItsPriceAndAddsItToTheInventory()
     {
         OpenCombos("pref Coins 500");
         Buy(2);
@@ -67,7 +67,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J4_BackSavesAndHandsOverTheCombosAndStartMatchLoadsTheMatch()
+    public void BackSavesAndHandsOverTheCombosAndStartMatchLoadsTheMatch()
     {
         OpenCombos();
         Buy(2);
@@ -88,7 +88,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J5_TutorialGuidesTheFirstOpeningOnly()
+    public void TutorialGuidesTheFirstOpeningOnly()
     {
         Run("load MainMenu", "open ComboSelectionMenu");
         PointsAt("CombosPointer");
@@ -106,7 +106,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J6_PlayingTheDailyChallengeSavesTheDateAndOpensTheVersusMenu()
+    public void PlayingTheDailyChallengeSavesTheDateAndOpensTheVersusMenu()
     {
         Run("load MainMenu", "open DailyChallenge");
         Assert.True(Get<BoxCollider>("PlayButton").enabled);
@@ -121,7 +121,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J7_TournamentShowsTheBracketAndNextOrBackLeaveIt()
+    public void TournamentShowsTheBracketAndNextOrBackLeaveIt()
     {
         Run("load MainMenu", "open SuddenDeath");
         Assert.Equal("flag_8", Get<UISprite>("Flag1").spriteName);
@@ -142,7 +142,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(3, 3)]
     [InlineData(5, 1)]
-    public void J8_MenuShowsOnlyTheSelectedWrestlerOrWrestler1WhenLocked(int selected, int shown)
+    public void MenuShowsOnlyTheSelectedWrestlerOrWrestler1WhenLocked(int selected, int shown)
     {
         Run("pref SelectedPlayer " + selected, "pref Player_3 1", "load MainMenu");
         Assert.Equal(new[] { shown }, Enumerable.Range(1, 10).Where(i => Find("MenuWrestler" + i).activeSelf));
