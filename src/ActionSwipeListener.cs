@@ -165,8 +165,7 @@ public class ActionSwipeListener : MonoBehaviour
         for (int i = 1; i < GameConstants.TotalPlayers; i++)
         {
             subAvatar[i].spriteName = "w_" + GameConstants.GetSelectedPlayer(i);
-            float temp = GameConstants.Players_Life[i] / 100f;
-            subProgress[i].fillAmount = temp;
+            subProgress[i].fillAmount = GameConstants.Players_Life[i] / 100f;
         }
     }
     public void DisableAllSubs()
@@ -533,8 +532,7 @@ public class ActionSwipeListener : MonoBehaviour
             SendMessage("WeaponAttackPerformed");
 			GameConstants.attackingWithWeapon = true;
             ChairController._instance.weaponAttackCompleted = false;
-            int attackType;
-            attackType = GameConstants.Chair_Attack;
+            int attackType = GameConstants.Chair_Attack;
             // A table replaces the default chair attack type when it is the weapon in hand.
             if (GameConstants.isWeaponTable)
             {
@@ -549,8 +547,7 @@ public class ActionSwipeListener : MonoBehaviour
                 if (!isPlayingPunchAnimation())
                 {
                     GameConstants.attackingWithWeapon = true;
-                    int attackType;
-                    attackType = GameConstants.Chair_Attack;
+                    int attackType = GameConstants.Chair_Attack;
                     if (GameConstants.isWeaponTable)
                     {
                         attackType = GameConstants.Table_Attack;
@@ -887,7 +884,7 @@ public class ActionSwipeListener : MonoBehaviour
             }
             else
             {
-                comboNumber = UnityEngine.Random.Range(0, 15);
+                comboNumber = UnityEngine.Random.Range(minComboNumber, maxComboNumber);
             }
              
 
@@ -916,13 +913,9 @@ public class ActionSwipeListener : MonoBehaviour
 			if (attackType <20) {
 				playerMovement._instance.distanceTillSprint = GameConstants.Attacking_Distance_Simple [attackType] + playerMovement._instance.sprintOffset;
 			} else if (attackType < 30 && attackType>19) {
-				int temp = attackType;
-				temp -= 20;
-				playerMovement._instance.distanceTillSprint = GameConstants.Attacking_Distance_Combo [temp] + playerMovement._instance.sprintOffset;
+				playerMovement._instance.distanceTillSprint = GameConstants.Attacking_Distance_Combo [attackType - 20] + playerMovement._instance.sprintOffset;
 			} else if (attackType > 29) {
-				int temp = attackType;
-				temp -= 30;
-				playerMovement._instance.distanceTillSprint = GameConstants.Attacking_Distance_ComboGetup [temp] + playerMovement._instance.sprintOffset;
+				playerMovement._instance.distanceTillSprint = GameConstants.Attacking_Distance_ComboGetup [attackType - 30] + playerMovement._instance.sprintOffset;
 			}
 			pm.sprint = true;
 			Far = true;
@@ -1368,9 +1361,9 @@ public class ComboData
     public ComboData()
     {
     }
-    public ComboData(int com, int count)
+    public ComboData(int comboNumber, int count)
     {
-        comboNumber = com;
+        this.comboNumber = comboNumber;
         counts = count;
     }
 }

@@ -56,8 +56,7 @@ public class DailyChallengeScript : MonoBehaviour {
     {
         newDate = System.DateTime.Now;
        
-        System.TimeSpan diff;
-        diff = newDate.Subtract(oldDate);
+        System.TimeSpan diff = newDate.Subtract(oldDate);
 
         // Days counts only whole days, so availability starts exactly 24 hours after the stored
         // PlayDate.
@@ -88,8 +87,7 @@ public class DailyChallengeScript : MonoBehaviour {
         {
             // The saved string uses the current culture, and it is read back with the
             // culture-dependent Parse.
-            string temp = System.Convert.ToString(newDate);
-            PlayerPrefs.SetString("PlayDate", temp);
+            PlayerPrefs.SetString("PlayDate", System.Convert.ToString(newDate));
             remainingTime.text = "Challenge Accepted...";
         }
 

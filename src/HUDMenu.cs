@@ -75,7 +75,7 @@ public class HUDMenu : MonoBehaviour
 		enemyFlag.spriteName = ControllerScript.getTeamNameInt (ControllerScript.team2);
 		userFlag.spriteName = ControllerScript.getTeamNameInt (ControllerScript.team1);
 
-		playerNameLabel.text = GameConstants.getPlayerName ().ToString ();
+		playerNameLabel.text = GameConstants.getPlayerName ();
 
 		ownFace1.spriteName = "w_" + GameConstants.GetSelectedPlayer(0);
 		oppFace1.spriteName = "w_" + (GameConstants.GetSelectedEnemy(0) + 1);
@@ -286,7 +286,7 @@ public class HUDMenu : MonoBehaviour
 	/// </summary>
 	public void playTimesUpAnimation () {
 		this.roundUpLabel.SetActive (true);
-		iTween.ScaleTo(this.roundUpLabel.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.7f, "oncompletetarget", base.gameObject, "oncomplete", "hideTimesUpLabel"));
+		iTween.ScaleTo(this.roundUpLabel.gameObject, iTween.Hash("x", 1, "y", 1, "z", 1, "Time", 0.7f, "oncompletetarget", gameObject, "oncomplete", "hideTimesUpLabel"));
 	}
 
 	public void hideTimesUpLabel () {

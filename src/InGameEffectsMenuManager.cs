@@ -42,7 +42,7 @@ public class InGameEffectsMenuManager : MonoBehaviour
 
 	private void showOwnPlayerBoold () {
 		ownPlayerBlood.SetActive (true);
-		iTween.FadeTo(ownPlayerBlood, iTween.Hash("alpha", 0.5f, "Time", 0.7f, "oncompletetarget", base.gameObject, "oncomplete", "hideOwnPlayerBoold"));
+		iTween.FadeTo(ownPlayerBlood, iTween.Hash("alpha", 0.5f, "Time", 0.7f, "oncompletetarget", gameObject, "oncomplete", "hideOwnPlayerBoold"));
 	}
 
 	private void hideOwnPlayerBoold () {
@@ -57,7 +57,7 @@ public class InGameEffectsMenuManager : MonoBehaviour
 
 	private void showOpponentPlayerBoold () {
 		opponentPlayerBlood.SetActive (true);
-		iTween.FadeTo(opponentPlayerBlood, iTween.Hash("alpha", 0.5f, "Time", 0.7f, "oncompletetarget", base.gameObject, "oncomplete", "hideOpponentPlayerBoold"));
+		iTween.FadeTo(opponentPlayerBlood, iTween.Hash("alpha", 0.5f, "Time", 0.7f, "oncompletetarget", gameObject, "oncomplete", "hideOpponentPlayerBoold"));
 	}
 	
 	private void hideOpponentPlayerBoold () {

@@ -12,14 +12,12 @@ public class SecondaryEnemyInstantiationScript : MonoBehaviour {
 		{
             // In the tutorial a random wrestler is picked from indices 3 to 9 (the upper bound is
             // exclusive). Otherwise secTeam2 is 1-based.
-            enemy = GameObject.Instantiate(PrefabsContainer.instance.Wrestlers[Random.Range(3, 10)]) as GameObject;
+            enemy = GameObject.Instantiate(PrefabsContainer.instance.Wrestlers[Random.Range(3, 10)]);
 		}
 		else
 		{
-            enemy = GameObject.Instantiate(PrefabsContainer.instance.Wrestlers[ControllerScript.secTeam2 - 1]) as GameObject;
+            enemy = GameObject.Instantiate(PrefabsContainer.instance.Wrestlers[ControllerScript.secTeam2 - 1]);
 		}
-
-        Animator enemyAnim = this.GetComponent<Animator>();
 
         enemy.name = "mixamorig:Hips";
 
