@@ -64,7 +64,7 @@ public static class Scenes
         return new AudioClip { name = name };
     }
 
-    static GameObject[] Models(string name, GameObject parent, int count)
+    static GameObject[] Children(string name, GameObject parent, int count)
     {
         return Enumerable.Range(1, count).Select(i => Go(name + i, parent)).ToArray();
     }
@@ -164,7 +164,7 @@ public static class Scenes
             Go("Frame", flag.gameObject, typeof(UISprite));
             return flag;
         }).ToArray();
-        s.locked = Models("Locked", s.gameObject, 8);
+        s.locked = Children("Locked", s.gameObject, 8);
         s.playerNames = Enumerable.Range(1, 8).Select(i => Go("Name" + i, s.gameObject, typeof(UILabel), typeof(UILocalize)).GetComponent<UILabel>()).ToArray();
         s.message = Go("Message", s.gameObject, typeof(UILabel), typeof(UILocalize)).GetComponent<UILabel>();
         s.totalKOTeamsLabel = Add<UILabel>("KOCount", s.gameObject);
@@ -173,7 +173,7 @@ public static class Scenes
         s.arrow = Go("Arrow", s.gameObject);
 
         GameObject menuPlayer = Tag(Go("Player_Menu", null, typeof(PlayerInstantiationScript), typeof(SetupMyPlayerScript)), "MenuPlayer");
-        GameObject[] models = Models("MenuWrestler", menuPlayer, 10);
+        GameObject[] models = Children("MenuWrestler", menuPlayer, 10);
         menuPlayer.GetComponent<PlayerInstantiationScript>().Players = models.ToList();
         menuPlayer.GetComponent<SetupMyPlayerScript>().Players = models;
     }
@@ -197,7 +197,7 @@ public static class Scenes
         anim.avatars = new[] { new Avatar { name = "Avatar1" }, new Avatar { name = "Avatar2" } };
         fighter.GetComponent<playerMovement>().controller = fighter.GetComponent<CharacterController>();
         level.currentPlayer = level.priPlayer = fighter;
-        level.Players = Models("Model", fighter, 2);
+        level.Players = Children("Model", fighter, 2);
         foreach (GameObject model in level.Players) Tag(model, "MyPlayer");
         Off(level.Players[1]);
         Tag(Go("CameraFocus", fighter), "PlayerCamerFocus");
@@ -211,7 +211,7 @@ public static class Scenes
 
         // The partner waiting outside the ring and the points where fighters leave and enter.
         SubstitutePlayerManager partner = Tag(At(Go("SubstitutePlayer", null, typeof(SubstitutePlayerManager)), -6f, 0f, -6f), "SubstitutePlayer").GetComponent<SubstitutePlayerManager>();
-        partner.Players = Models("Partner", partner.gameObject, 2);
+        partner.Players = Children("Partner", partner.gameObject, 2);
         Off(partner.Players[0]);
         partner.subPositioner = Go("SubPositioner", null);
         partner.subCorner = At(Go("SubCorner", null), -4f, 0f, -4f).transform;
@@ -254,7 +254,7 @@ public static class Scenes
         h.continueButtonWidget = Go("ContinueButton", hud);
         h.pinCounter = Off(Go("PinCounter", hud, typeof(UILabel))).GetComponent<UILabel>();
         h.enemySubstituteButton = Go("EnemySubstitutes", hud);
-        h.enemySubButtons = Models("EnemySub", h.enemySubstituteButton, 2);
+        h.enemySubButtons = Children("EnemySub", h.enemySubstituteButton, 2);
         foreach (GameObject button in h.enemySubButtons)
         {
             Go("Face", button, typeof(UISprite));
@@ -267,7 +267,7 @@ public static class Scenes
         a.comboButton = Go("ComboButton", a.gameObject);
         a.defendButton = Go("BlockButton", a.gameObject);
         a.substituteButton = Go("SubstituteButtons", a.gameObject);
-        GameObject[] subButtons = Models("", a.substituteButton, 2);
+        GameObject[] subButtons = Children("", a.substituteButton, 2);
         a.subAvatar = subButtons.Select(b => Add<UISprite>("Face", b)).ToArray();
         a.subProgress = subButtons.Select(b => Add<UISprite>("Life", b)).ToArray();
         foreach (GameObject b in subButtons) b.AddComponent<UIButton>();
