@@ -58,6 +58,14 @@ public abstract class GameTest : IDisposable
 
     protected const string Menu = "ComboSelectionMenu(Clone)";
 
+    /// <summary>The combo menu opened from the main menu with its tutorial done, after the given commands.</summary>
+    protected static void OpenCombos(params string[] commands)
+    {
+        Run("load MainMenu", "pref ComboTutorial 1");
+        Run(commands);
+        Run("open ComboSelectionMenu");
+    }
+
     /// <summary>Combos bought in the open combo menu: the first tile is selected on opening; another is tapped and its preview played out first.</summary>
     protected static void Buy(params int[] combos)
     {

@@ -9,9 +9,8 @@ public class MatchTests : GameTest
     /// <summary>Combos saved in the slots are rebuilt by the combo menu, and Start Match hands them to the match.</summary>
     static void StartMatchWithCombos(int counts, params int[] combos)
     {
-        Run("load MainMenu", "pref ComboTutorial 1");
-        for (int i = 0; i < combos.Length; i++) Run("pref Combo_" + i + " {\"comboNumber\":" + combos[i] + ",\"counts\":" + counts + "}");
-        Run("open ComboSelectionMenu", "click ComboSelectionMenu(Clone) StartMatch", "wait 0.2");
+        OpenCombos(combos.Select((combo, i) => "pref Combo_" + i + " {\"comboNumber\":" + combo + ",\"counts\":" + counts + "}").ToArray());
+        Run("click " + Menu + " StartMatch", "wait 0.2");
     }
 
     [Fact]
@@ -230,7 +229,7 @@ public class MatchTests : GameTest
     [Fact]
     public void AFullMeterOffersTheComboWhichPlaysAndIsSpent()
     {
-        Run("load MainMenu", "pref ComboTutorial 1", "set MenuManager.subState VERSUS", "open ComboSelectionMenu");
+        OpenCombos("set MenuManager.subState VERSUS");
         Buy(2, 1);
         Run("click " + Menu + " StartMatch", "wait 0.2");
         Assert.False(Find("ComboButton").activeSelf);

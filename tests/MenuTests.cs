@@ -7,14 +7,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static void OpenCombos(params string[] prefs)
-    {
-        Run("load MainMenu", "pref ComboTutorial 1");
-        Run(prefs);
-        Run("open ComboSelectionMenu");
-    }
-
-
     static int Items { get { return Find("Items").transform.childCount; } }
 
     int Count(string text) { return Regex.Matches(Printed, Regex.Escape(text)).Count; }
